@@ -1,0 +1,10 @@
+namespace TCPListener.Statements
+{
+    /// <summary>
+    /// Builds the command bytes from the given input bytes.
+    /// </summary>
+    public interface IStatement
+    {
+        byte[] GetCommandInByteArray(byte[] input);
+    }
+}
