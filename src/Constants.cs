@@ -164,6 +164,29 @@ namespace TCPListener
             }
         }
 
+        /// <summary>
+        /// Error value for a block code that does not match the stored one.
+        /// </summary>
+        public static int WrongBlockCode
+        {
+            get
+            {
+                return 7;
+            }
+        }
+
+        /// <summary>
+        /// Error value of a failed memory card operation: no such file or folder, a name that
+        /// exists already, or no open file.
+        /// </summary>
+        public static int FileSystemError
+        {
+            get
+            {
+                return 25;
+            }
+        }
+
         public static string pathToOscylogramPackets
         {
             get

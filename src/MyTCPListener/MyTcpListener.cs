@@ -243,7 +243,7 @@ namespace MyTCPListener
         /// month, day, hour, minute and second as one byte each. For example, 2024-03-05 10:07:09
         /// gives year "0007e8", output "e807" + "03" + "05" + "0a" + "07" + "09".
         /// </summary>
-        private string GetActualDateTime()
+        internal static string GetActualDateTime()
         {
             DateTime date = DateTime.Now;
             string dateInByte = "";
@@ -490,10 +490,9 @@ namespace MyTCPListener
 
                             }
                         }
-                        // This is a separate if, not an else-if. A request that matches
-                        // send-configuration but not save-configuration also falls into the else
-                        // branch below and gets a second, composed reply.
-                        if (transportTelegram.isSaveConfiguration(bytes))
+                        // An else-if, so that a send-configuration request gets its prepared
+                        // reply alone and no second, composed one.
+                        else if (transportTelegram.isSaveConfiguration(bytes))
                         {
                             string message = TCPListener.Constants.SaveConfigurationPointsTelegram;
                             byte[] bufferToSend = TCPListener.Converters.HexConverter.StringToByteArray(message);

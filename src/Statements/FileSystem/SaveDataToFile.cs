@@ -1,0 +1,36 @@
+using System;
+using TCPListener.Converters;
+
+namespace TCPListener.Statements.FileSystem
+{
+    /// <summary>
+    /// Reply to command 183; the request payload is data to append to the open file. Answers
+    /// FileSystemError when no file is open.
+    /// </summary>
+    class SaveDataToFile : Message
+    {
+        public SaveDataToFile()
+            : base()
+        {
+            this.Header = new MessageHeader();
+            this.Header.Size = 6;
+            this.Header.Id = 183;
+            this.Header.ErrorId = Constants.CorrectCommand;
+            this.Tail = new MessageTail();
+        }
+
+        public override byte[] GetCommandInByteArray(byte[] input)
+        {
+            if (MemoryCard.OpenFile == null)
+            {
+                return MemoryCard.Failure(this.Header.Id);
+            }
+            MemoryCard.Contents[MemoryCard.OpenFile].AddRange(MemoryCard.RequestBytes(input, 4));
+            MemoryCard.Times[MemoryCard.OpenFile] = DateTime.Now;
+
+            string commandInString = this.Header.ToStringInHex();
+            commandInString += this.Tail.CalculateCRC(commandInString);
+            return HexConverter.StringToByteArray(commandInString);
+        }
+    }
+}
