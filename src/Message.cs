@@ -1,3 +1,4 @@
+using System;
 using TCPListener.Converters;
 using TCPListener.Statements;
 
@@ -45,6 +46,19 @@ namespace TCPListener
             }
             commandInString += this.Tail.CalculateCRC(commandInString);
             return HexConverter.StringToByteArray(commandInString);
+        }
+
+        /// <summary>
+        /// The request bytes from start up to the CRC. The length comes from the request's own
+        /// length field, because input may be the whole zero-filled receive buffer; it is clipped
+        /// to the buffer, as a request inside a transport telegram comes exactly as long as it is.
+        /// </summary>
+        public static byte[] RequestBytes(byte[] input, int start)
+        {
+            int end = Math.Min((input[0] | input[1] << 8) - 2, input.Length);
+            byte[] data = new byte[Math.Max(end - start, 0)];
+            Array.Copy(input, start, data, 0, data.Length);
+            return data;
         }
     }
 }

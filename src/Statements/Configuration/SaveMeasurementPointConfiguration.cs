@@ -1,4 +1,4 @@
-using System;
+using System.Linq;
 using TCPListener.Converters;
 
 namespace TCPListener.Statements.Configuration
@@ -22,14 +22,7 @@ namespace TCPListener.Statements.Configuration
         public override byte[] GetCommandInByteArray(byte[] input)
         {
             FirstConnection firstConnection = new FirstConnection();
-            string configuration = "";
-            // The length field counts the header and the CRC. A length beyond the bytes received
-            // stops at their end.
-            int end = Math.Min((input[0] | input[1] << 8) - 2, input.Length);
-            for (int i = 5; i < end; i++)
-            {
-                configuration += input[i].ToString("x2");
-            }
+            string configuration = string.Concat(RequestBytes(input, 5).Select(b => b.ToString("x2")));
             firstConnection.saveAttributeValue("configuration", input[4], configuration);
 
             string commandInString = this.Header.ToStringInHex();

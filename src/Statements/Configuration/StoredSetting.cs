@@ -1,4 +1,4 @@
-using System;
+using System.Linq;
 using TCPListener.Converters;
 
 namespace TCPListener.Statements.Configuration
@@ -31,15 +31,7 @@ namespace TCPListener.Statements.Configuration
             string payload = "";
             if (this.save)
             {
-                string stored = "";
-                // The length field counts the header and the CRC. A length beyond the bytes
-                // received stops at their end.
-                int end = Math.Min((input[0] | input[1] << 8) - 2, input.Length);
-                for (int i = 4; i < end; i++)
-                {
-                    stored += input[i].ToString("x2");
-                }
-                firstConnection.saveSettingValue(this.setting, stored);
+                firstConnection.saveSettingValue(this.setting, string.Concat(RequestBytes(input, 4).Select(b => b.ToString("x2"))));
             }
             else
             {

@@ -105,22 +105,9 @@ namespace TCPListener.Statements.FileSystem
             return last <= 0 ? Root : path.Substring(0, last);
         }
 
-        /// <summary>
-        /// The request bytes from start up to the CRC. The length comes from the request's own
-        /// length field, because input may be the whole zero-filled receive buffer; it is clipped
-        /// to the buffer so a damaged length cannot throw (an exception would end the server loop).
-        /// </summary>
-        public static byte[] RequestBytes(byte[] input, int start)
-        {
-            int end = Math.Min((input[0] | input[1] << 8) - 2, input.Length);
-            byte[] data = new byte[Math.Max(end - start, 0)];
-            Array.Copy(input, start, data, 0, data.Length);
-            return data;
-        }
-
         public static string RequestName(byte[] input, int start)
         {
-            return Encoding.ASCII.GetString(RequestBytes(input, start));
+            return Encoding.ASCII.GetString(Message.RequestBytes(input, start));
         }
 
         /// <summary>

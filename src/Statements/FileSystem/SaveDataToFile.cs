@@ -25,7 +25,7 @@ namespace TCPListener.Statements.FileSystem
             {
                 return MemoryCard.Failure(this.Header.Id);
             }
-            MemoryCard.Contents[MemoryCard.OpenFile].AddRange(MemoryCard.RequestBytes(input, 4));
+            MemoryCard.Contents[MemoryCard.OpenFile].AddRange(RequestBytes(input, 4));
             MemoryCard.Times[MemoryCard.OpenFile] = DateTime.Now;
 
             string commandInString = this.Header.ToStringInHex();
