@@ -1,5 +1,3 @@
-using TCPListener.Converters;
-
 namespace TCPListener.Statements.Configuration
 {
     /// <summary>
@@ -43,9 +41,7 @@ namespace TCPListener.Statements.Configuration
                 }
             }
 
-            string commandInString = this.Header.ToStringInHex();
-            commandInString += this.Tail.CalculateCRC(commandInString);
-            return HexConverter.StringToByteArray(commandInString);
+            return base.GetCommandInByteArray(input);
         }
     }
 }

@@ -1,5 +1,4 @@
 using System.Linq;
-using TCPListener.Converters;
 
 namespace TCPListener.Statements.Configuration
 {
@@ -25,9 +24,7 @@ namespace TCPListener.Statements.Configuration
             string configuration = string.Concat(RequestBytes(input, 5).Select(b => b.ToString("x2")));
             firstConnection.saveAttributeValue("configuration", input[4], configuration);
 
-            string commandInString = this.Header.ToStringInHex();
-            commandInString += this.Tail.CalculateCRC(commandInString);
-            return HexConverter.StringToByteArray(commandInString);
+            return base.GetCommandInByteArray(input);
         }
     }
 }

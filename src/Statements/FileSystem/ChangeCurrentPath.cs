@@ -1,5 +1,3 @@
-using TCPListener.Converters;
-
 namespace TCPListener.Statements.FileSystem
 {
     /// <summary>
@@ -27,9 +25,7 @@ namespace TCPListener.Statements.FileSystem
             }
             MemoryCard.CurrentPath = path;
 
-            string commandInString = this.Header.ToStringInHex();
-            commandInString += this.Tail.CalculateCRC(commandInString);
-            return HexConverter.StringToByteArray(commandInString);
+            return base.GetCommandInByteArray(input);
         }
     }
 }

@@ -1,5 +1,3 @@
-using TCPListener.Converters;
-
 namespace TCPListener.Statements.FileSystem
 {
     /// <summary>
@@ -21,9 +19,7 @@ namespace TCPListener.Statements.FileSystem
         {
             MemoryCard.OpenFile = null;
 
-            string commandInString = this.Header.ToStringInHex();
-            commandInString += this.Tail.CalculateCRC(commandInString);
-            return HexConverter.StringToByteArray(commandInString);
+            return base.GetCommandInByteArray(input);
         }
     }
 }

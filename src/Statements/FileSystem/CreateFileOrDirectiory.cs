@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using TCPListener.Converters;
 
 namespace TCPListener.Statements.FileSystem
 {
@@ -37,9 +36,7 @@ namespace TCPListener.Statements.FileSystem
                 MemoryCard.OpenFile = path;
             }
 
-            string commandInString = this.Header.ToStringInHex();
-            commandInString += this.Tail.CalculateCRC(commandInString);
-            return HexConverter.StringToByteArray(commandInString);
+            return base.GetCommandInByteArray(input);
         }
     }
 }

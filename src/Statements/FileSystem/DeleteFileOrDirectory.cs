@@ -1,5 +1,4 @@
 using System.Linq;
-using TCPListener.Converters;
 
 namespace TCPListener.Statements.FileSystem
 {
@@ -44,9 +43,7 @@ namespace TCPListener.Statements.FileSystem
                 MemoryCard.CurrentPath = MemoryCard.Parent(path);
             }
 
-            string commandInString = this.Header.ToStringInHex();
-            commandInString += this.Tail.CalculateCRC(commandInString);
-            return HexConverter.StringToByteArray(commandInString);
+            return base.GetCommandInByteArray(input);
         }
 
         private static bool IsWithin(string path, string deleted)

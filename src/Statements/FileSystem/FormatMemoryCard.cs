@@ -1,5 +1,3 @@
-using TCPListener.Converters;
-
 namespace TCPListener.Statements.FileSystem
 {
     /// <summary>
@@ -22,9 +20,7 @@ namespace TCPListener.Statements.FileSystem
         {
             MemoryCard.Format();
 
-            string commandInString = this.Header.ToStringInHex();
-            commandInString += this.Tail.CalculateCRC(commandInString);
-            return HexConverter.StringToByteArray(commandInString);
+            return base.GetCommandInByteArray(input);
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using TCPListener.Converters;
 
 namespace TCPListener.Statements.FileSystem
 {
@@ -28,9 +27,7 @@ namespace TCPListener.Statements.FileSystem
             MemoryCard.Contents[MemoryCard.OpenFile].AddRange(RequestBytes(input, 4));
             MemoryCard.Times[MemoryCard.OpenFile] = DateTime.Now;
 
-            string commandInString = this.Header.ToStringInHex();
-            commandInString += this.Tail.CalculateCRC(commandInString);
-            return HexConverter.StringToByteArray(commandInString);
+            return base.GetCommandInByteArray(input);
         }
     }
 }
