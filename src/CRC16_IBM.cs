@@ -12,7 +12,7 @@ namespace TCPListener
             // An empty array returns 0xFFFF unchanged.
             UInt32 crc = 0xFFFF;
             foreach (byte b in bytes)
-                crc = (crc << 8) ^ crc16table[((crc >> 8) ^ b) & 0xFF];
+                crc = ((crc << 8) ^ crc16table[((crc >> 8) ^ b) & 0xFF]) & 0xFFFF;
 
             return crc;
         }

@@ -364,13 +364,12 @@ namespace MyTCPListener
         }
 
         /// <summary>
-        /// The first parameter receives the chunk size, not the chunk number. Because date2 is
-        /// formatted with the current culture, the name can contain characters that are invalid in
-        /// a file path, such as ':'.
+        /// The first parameter receives the chunk size, not the chunk number. date2 is written
+        /// with a fixed pattern of digits, so no culture puts ':' or '/' into the file name.
         /// </summary>
         private string GetPackFilename(int package, int nr, DateTime date2)
         {
-            return string.Format("{0}Pack-{1}+_{2}.txt", package, nr, date2);
+            return string.Format("{0}Pack-{1}+_{2:yyyyMMdd_HHmmss}.txt", package, nr, date2);
         }
 
         /// <summary>
@@ -426,6 +425,7 @@ namespace MyTCPListener
                     // next client and reads its first telegram.
                     if(bytes[0] == 0)
                     {
+                        handler.Close();
                         handler = clientSocket.Accept();
                         bytes = new byte[TCPListener.Constants.sizeOfBuffer];
                         handler.Receive(bytes);
@@ -464,6 +464,7 @@ namespace MyTCPListener
                                 // with the old request bytes.
                                 if (!connector.IsConnected(handler))
                                 {
+                                    handler.Close();
                                     handler = clientSocket.Accept();
                                 }
                             }
@@ -486,6 +487,7 @@ namespace MyTCPListener
                             if (!connector.IsConnected(handler))
                             {
                                 bytes = new byte[TCPListener.Constants.sizeOfBuffer];
+                                handler.Close();
                                 handler = clientSocket.Accept();
 
                             }
@@ -505,6 +507,7 @@ namespace MyTCPListener
                             if (!connector.IsConnected(handler))
                             {
                                 bytes = new byte[TCPListener.Constants.sizeOfBuffer];
+                                handler.Close();
                                 handler = clientSocket.Accept();
                             }
                         }
@@ -536,6 +539,7 @@ namespace MyTCPListener
                             if (!connector.IsConnected(handler))
                             {
                                 bytes = new byte[TCPListener.Constants.sizeOfBuffer];
+                                handler.Close();
                                 handler = clientSocket.Accept();
                             }
                         }

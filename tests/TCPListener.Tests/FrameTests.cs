@@ -18,6 +18,8 @@ namespace TCPListener.Tests
             Assert.Equal(new byte[] { 6, 0, 11, 6 }, reply.Take(4));
             Assert.Equal(6, reply.Length);
             Assert.True(Simulator.CrcChecks(reply));
+            // The CRC itself stays within 16 bits.
+            Assert.Equal((uint)(reply[4] | reply[5] << 8), CRC16_IBM.ComputeCRC(reply.Take(4).ToArray()));
         }
 
         [Fact]

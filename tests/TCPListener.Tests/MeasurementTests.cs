@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 namespace TCPListener.Tests
@@ -49,6 +51,19 @@ namespace TCPListener.Tests
             {
                 Assert.Equal(lines[(start + i) % lines.Length], Reply(id));
             }
+        }
+
+        /// <summary>The chunk files take their names from the start time, written the same in every culture.</summary>
+        [Fact]
+        public void SplitFileWritesChunksOf300Lines()
+        {
+            Simulator.Start();
+            string folder = "C:/Users/tester/Desktop/symulatory";
+            Directory.CreateDirectory(folder);
+            File.WriteAllLines(folder + "/z sonela wczytywanie danych w zakładce analiza.pdml", new string[301]);
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            new MyTCPListener.MyTcpListener().SplitFile();
+            Assert.Equal(new[] { 300, 1 }, new[] { 1, 2 }.Select(n => File.ReadAllLines(Directory.GetFiles(".", "300Pack-" + n + "+_*.txt").Single()).Length));
         }
     }
 }
