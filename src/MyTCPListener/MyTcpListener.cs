@@ -24,7 +24,7 @@ namespace MyTCPListener
         /// that Main reads from; Main replaces handler on every reconnect.
         /// </summary>
         private static Socket handler,
-            clientSocket;
+            listenerSocket;
         public static string baseWebAPIAddress = "http://localhost:9000/";
         public static string baseWebSignalRAddress = "http://localhost:8080/";
 
@@ -380,13 +380,13 @@ namespace MyTCPListener
         {
             try
             {
-                MyTcpListener tcpConnector = new MyTcpListener();
+                MyTcpListener tcpListener = new MyTcpListener();
 
-                tcpConnector.Messages = new List<TCPListener.Message>();
-                tcpConnector.LoadHub();
+                tcpListener.Messages = new List<TCPListener.Message>();
+                tcpListener.LoadHub();
                 // Must run before the receive loop, which enumerates Telegrams on every
                 // non-transport request.
-                tcpConnector.InitializeListOfTelegrams(TCPListener.PQMType.pqm_711, tcpConnector);
+                tcpListener.InitializeListOfTelegrams(TCPListener.PQMType.pqm_711, tcpListener);
                 TCPListener.TCPConnector connector = new TCPListener.TCPConnector();
                 connector.CreateConnection(4001, "127.0.0.1");
 
@@ -398,7 +398,7 @@ namespace MyTCPListener
                 // request.
                 byte[] bytes = new byte[TCPListener.Constants.sizeOfBuffer];
 
-                clientSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                listenerSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 
                 // Logging is initialized only here, so the log calls made by LoadHub and
                 // InitializeListOfTelegrams above come before this initialization.
@@ -408,12 +408,12 @@ namespace MyTCPListener
                 TCPListener.Logger.log("Nr portu: " + connector.Port);
                 TCPListener.Logger.log("Adres IP: " + connector.LocalAddress.ToString());
 
-                clientSocket.Bind(connector.LocalEndPoint);
-                clientSocket.Listen(1000);
+                listenerSocket.Bind(connector.LocalEndPoint);
+                listenerSocket.Listen(1000);
 
                 // Only one client is served at a time. Further clients wait in the backlog until
                 // the current socket is replaced.
-                handler = clientSocket.Accept();
+                handler = listenerSocket.Accept();
 
                 while (true)
                 {
@@ -426,7 +426,7 @@ namespace MyTCPListener
                     if(bytes[0] == 0)
                     {
                         handler.Close();
-                        handler = clientSocket.Accept();
+                        handler = listenerSocket.Accept();
                         bytes = new byte[TCPListener.Constants.sizeOfBuffer];
                         handler.Receive(bytes);
                     }
@@ -437,11 +437,11 @@ namespace MyTCPListener
                     // single matching statement.
                     if (!TCPListener.Statements.TransportTelegram.isTransportTelegram(bytes[2]))
                     {
-                        foreach (var item in tcpConnector.Telegrams)
+                        foreach (var item in tcpListener.Telegrams)
                         {
-                            if (!clientSocket.IsBound)
+                            if (!listenerSocket.IsBound)
                             {
-                                handler = clientSocket.Accept();
+                                handler = listenerSocket.Accept();
                                 bytes = new byte[TCPListener.Constants.sizeOfBuffer];
                                 handler.Receive(bytes);
                                 TCPListener.Logger.log("Received message: ");
@@ -465,7 +465,7 @@ namespace MyTCPListener
                                 if (!connector.IsConnected(handler))
                                 {
                                     handler.Close();
-                                    handler = clientSocket.Accept();
+                                    handler = listenerSocket.Accept();
                                 }
                             }
                         }
@@ -488,7 +488,7 @@ namespace MyTCPListener
                             {
                                 bytes = new byte[TCPListener.Constants.sizeOfBuffer];
                                 handler.Close();
-                                handler = clientSocket.Accept();
+                                handler = listenerSocket.Accept();
 
                             }
                         }
@@ -508,7 +508,7 @@ namespace MyTCPListener
                             {
                                 bytes = new byte[TCPListener.Constants.sizeOfBuffer];
                                 handler.Close();
-                                handler = clientSocket.Accept();
+                                handler = listenerSocket.Accept();
                             }
                         }
                         else
@@ -527,7 +527,7 @@ namespace MyTCPListener
 
                             foreach (var item in haveSeparateStatementsBytes)
                             {
-                                haveTelegram += transportTelegram.CreateTransportTelegram(tcpConnector.Telegrams, item);
+                                haveTelegram += transportTelegram.CreateTransportTelegram(tcpListener.Telegrams, item);
                             }
 
                             byte[] bufferToSend = TCPListener.Converters.HexConverter.StringToByteArray(haveTelegram);
@@ -540,7 +540,7 @@ namespace MyTCPListener
                             {
                                 bytes = new byte[TCPListener.Constants.sizeOfBuffer];
                                 handler.Close();
-                                handler = clientSocket.Accept();
+                                handler = listenerSocket.Accept();
                             }
                         }
 
