@@ -115,127 +115,127 @@ namespace MyTCPListener
             this.Telegrams = new Dictionary<byte, TCPListener.Message>();
 
             TCPListener.Statements.Configuration.ReadInformationAboutAnalyzer readInformationAboutAnalyzer = new TCPListener.Statements.Configuration.ReadInformationAboutAnalyzer();
-            this.Telegrams.Add((byte)readInformationAboutAnalyzer.Header.Id, (TCPListener.Message)readInformationAboutAnalyzer);
+            this.Telegrams.Add((byte)readInformationAboutAnalyzer.Header.Id, readInformationAboutAnalyzer);
 
             TCPListener.Statements.Configuration.ReadInformationAboutAnalyzerState readInformationAboutAnalyzerState = new TCPListener.Statements.Configuration.ReadInformationAboutAnalyzerState();
-            this.Telegrams.Add((byte)readInformationAboutAnalyzerState.Header.Id, (TCPListener.Message)readInformationAboutAnalyzerState);
+            this.Telegrams.Add((byte)readInformationAboutAnalyzerState.Header.Id, readInformationAboutAnalyzerState);
 
             TCPListener.Statements.Configuration.AuthorizationConnection authorizationConnection = new TCPListener.Statements.Configuration.AuthorizationConnection();
-            this.Telegrams.Add((byte)authorizationConnection.Header.Id, (TCPListener.Message)authorizationConnection);
+            this.Telegrams.Add((byte)authorizationConnection.Header.Id, authorizationConnection);
 
             TCPListener.Statements.Configuration.GSMsettings GSMSettings = new TCPListener.Statements.Configuration.GSMsettings();
-            this.Telegrams.Add((byte)GSMSettings.Header.Id, (TCPListener.Message)GSMSettings);
+            this.Telegrams.Add((byte)GSMSettings.Header.Id, GSMSettings);
 
             TCPListener.Statements.Configuration.ReadInformationAboutCarrier readInformationAboutCarrier = new TCPListener.Statements.Configuration.ReadInformationAboutCarrier();
-            this.Telegrams.Add((byte)readInformationAboutCarrier.Header.Id, (TCPListener.Message)readInformationAboutCarrier);
+            this.Telegrams.Add((byte)readInformationAboutCarrier.Header.Id, readInformationAboutCarrier);
 
             TCPListener.Statements.Configuration.ReadGPSsettings readGPSsettings = new TCPListener.Statements.Configuration.ReadGPSsettings();
-            this.Telegrams.Add((byte)readGPSsettings.Header.Id, (TCPListener.Message)readGPSsettings);
+            this.Telegrams.Add((byte)readGPSsettings.Header.Id, readGPSsettings);
 
             TCPListener.Statements.Configuration.MemoryAllocationSettings sendMemoryAllocationSettings = new TCPListener.Statements.Configuration.MemoryAllocationSettings();
-            this.Telegrams.Add((byte)sendMemoryAllocationSettings.Header.Id, (TCPListener.Message)sendMemoryAllocationSettings);
+            this.Telegrams.Add((byte)sendMemoryAllocationSettings.Header.Id, sendMemoryAllocationSettings);
 
             TCPListener.Statements.Configuration.MeasurementPointConfiguration sendMeasurementPointConfiguration = new TCPListener.Statements.Configuration.MeasurementPointConfiguration();
-            this.Telegrams.Add((byte)sendMeasurementPointConfiguration.Header.Id, (TCPListener.Message)sendMeasurementPointConfiguration);
+            this.Telegrams.Add((byte)sendMeasurementPointConfiguration.Header.Id, sendMeasurementPointConfiguration);
 
             TCPListener.Statements.Configuration.ReadAnalyzerLanguageSettings readAnalyzerLanguageSettings = new TCPListener.Statements.Configuration.ReadAnalyzerLanguageSettings();
-            this.Telegrams.Add((byte)readAnalyzerLanguageSettings.Header.Id, (TCPListener.Message)readAnalyzerLanguageSettings);
+            this.Telegrams.Add((byte)readAnalyzerLanguageSettings.Header.Id, readAnalyzerLanguageSettings);
 
             TCPListener.Statements.Configuration.AnalyzerSettings analyzerSettings = new TCPListener.Statements.Configuration.AnalyzerSettings();
-            this.Telegrams.Add((byte)analyzerSettings.Header.Id, (TCPListener.Message)analyzerSettings);
+            this.Telegrams.Add((byte)analyzerSettings.Header.Id, analyzerSettings);
 
             TCPListener.Statements.FileSystem.ReadCurrentPath readCurrentPath = new TCPListener.Statements.FileSystem.ReadCurrentPath();
-            this.Telegrams.Add((byte)readCurrentPath.Header.Id, (TCPListener.Message)readCurrentPath);
+            this.Telegrams.Add((byte)readCurrentPath.Header.Id, readCurrentPath);
 
             TCPListener.Statements.Configuration.ReadClampsSettings readClampsSettings = new TCPListener.Statements.Configuration.ReadClampsSettings();
-            this.Telegrams.Add((byte)readClampsSettings.Header.Id, (TCPListener.Message)readClampsSettings);
+            this.Telegrams.Add((byte)readClampsSettings.Header.Id, readClampsSettings);
 
             TCPListener.Statements.Configuration.ReadListOfSMSAlarmNumbers readListOfSMSAlarmNumbers = new TCPListener.Statements.Configuration.ReadListOfSMSAlarmNumbers();
-            this.Telegrams.Add((byte)readListOfSMSAlarmNumbers.Header.Id, (TCPListener.Message)readListOfSMSAlarmNumbers);
+            this.Telegrams.Add((byte)readListOfSMSAlarmNumbers.Header.Id, readListOfSMSAlarmNumbers);
 
             TCPListener.Statements.Configuration.TerminationConnection terminationConnection = new TCPListener.Statements.Configuration.TerminationConnection();
-            this.Telegrams.Add((byte)terminationConnection.Header.Id, (TCPListener.Message)terminationConnection);
+            this.Telegrams.Add((byte)terminationConnection.Header.Id, terminationConnection);
 
             TCPListener.Statements.Configuration.ReadClockDateTime readClockDateTime = new TCPListener.Statements.Configuration.ReadClockDateTime();
-            this.Telegrams.Add((byte)readClockDateTime.Header.Id, (TCPListener.Message)readClockDateTime);
+            this.Telegrams.Add((byte)readClockDateTime.Header.Id, readClockDateTime);
 
             TCPListener.Statements.Configuration.SaveClockDateTime saveClockDateTime = new TCPListener.Statements.Configuration.SaveClockDateTime();
-            this.Telegrams.Add((byte)saveClockDateTime.Header.Id, (TCPListener.Message)saveClockDateTime);
+            this.Telegrams.Add((byte)saveClockDateTime.Header.Id, saveClockDateTime);
 
             TCPListener.Statements.FileSystem.ReadContentOfCurrentPath readContentOfCurrentPath = new TCPListener.Statements.FileSystem.ReadContentOfCurrentPath();
-            this.Telegrams.Add((byte)readContentOfCurrentPath.Header.Id, (TCPListener.Message)readContentOfCurrentPath);
+            this.Telegrams.Add((byte)readContentOfCurrentPath.Header.Id, readContentOfCurrentPath);
 
             TCPListener.Statements.FileSystem.ChangeCurrentPath changeCurrentPath = new TCPListener.Statements.FileSystem.ChangeCurrentPath();
-            this.Telegrams.Add((byte)changeCurrentPath.Header.Id, (TCPListener.Message)changeCurrentPath);
+            this.Telegrams.Add((byte)changeCurrentPath.Header.Id, changeCurrentPath);
 
             TCPListener.Statements.Configuration.SaveAnalyzerSettings saveAnalyzerSettings = new TCPListener.Statements.Configuration.SaveAnalyzerSettings();
-            this.Telegrams.Add((byte)saveAnalyzerSettings.Header.Id, (TCPListener.Message)saveAnalyzerSettings);
+            this.Telegrams.Add((byte)saveAnalyzerSettings.Header.Id, saveAnalyzerSettings);
 
             TCPListener.Statements.Configuration.SaveKeyboardAnalyzerBlockCode saveKeyboardAnalyzerBlockCode = new TCPListener.Statements.Configuration.SaveKeyboardAnalyzerBlockCode();
-            this.Telegrams.Add((byte)saveKeyboardAnalyzerBlockCode.Header.Id, (TCPListener.Message)saveKeyboardAnalyzerBlockCode);
+            this.Telegrams.Add((byte)saveKeyboardAnalyzerBlockCode.Header.Id, saveKeyboardAnalyzerBlockCode);
 
             TCPListener.Statements.Configuration.SaveAnalyzerLanguageSettings saveAnalyzerLanguageSettings = new TCPListener.Statements.Configuration.SaveAnalyzerLanguageSettings();
-            this.Telegrams.Add((byte)saveAnalyzerLanguageSettings.Header.Id, (TCPListener.Message)saveAnalyzerLanguageSettings);
+            this.Telegrams.Add((byte)saveAnalyzerLanguageSettings.Header.Id, saveAnalyzerLanguageSettings);
 
-            TCPListener.Statements.Configuration.ReadInformationAboutCarrierUsedSpaceInBytes readInformationAboutCarrierUsedSpaceInKb = new TCPListener.Statements.Configuration.ReadInformationAboutCarrierUsedSpaceInBytes();
-            this.Telegrams.Add((byte)readInformationAboutCarrierUsedSpaceInKb.Header.Id, (TCPListener.Message)readInformationAboutCarrierUsedSpaceInKb);
+            TCPListener.Statements.Configuration.ReadInformationAboutCarrierUsedSpaceInBytes readInformationAboutCarrierUsedSpaceInBytes = new TCPListener.Statements.Configuration.ReadInformationAboutCarrierUsedSpaceInBytes();
+            this.Telegrams.Add((byte)readInformationAboutCarrierUsedSpaceInBytes.Header.Id, readInformationAboutCarrierUsedSpaceInBytes);
 
             TCPListener.Statements.Configuration.SaveAnalzerBlockCode saveAnalzerBlockCode = new TCPListener.Statements.Configuration.SaveAnalzerBlockCode();
-            this.Telegrams.Add((byte)saveAnalzerBlockCode.Header.Id, (TCPListener.Message)saveAnalzerBlockCode);
+            this.Telegrams.Add((byte)saveAnalzerBlockCode.Header.Id, saveAnalzerBlockCode);
 
             TCPListener.Statements.Configuration.SaveGPSsettings saveGPSSettings = new TCPListener.Statements.Configuration.SaveGPSsettings();
-            this.Telegrams.Add((byte)saveGPSSettings.Header.Id, (TCPListener.Message)saveGPSSettings);
+            this.Telegrams.Add((byte)saveGPSSettings.Header.Id, saveGPSSettings);
 
             TCPListener.Statements.Configuration.ControlRegistrationState controlRegistrationState = new TCPListener.Statements.Configuration.ControlRegistrationState();
-            this.Telegrams.Add((byte)controlRegistrationState.Header.Id, (TCPListener.Message)controlRegistrationState);
+            this.Telegrams.Add((byte)controlRegistrationState.Header.Id, controlRegistrationState);
 
             TCPListener.Statements.Configuration.ReadWiFiFirmwareVersion readWiFiFirmwareVersion = new TCPListener.Statements.Configuration.ReadWiFiFirmwareVersion();
-            this.Telegrams.Add((byte)readWiFiFirmwareVersion.Header.Id, (TCPListener.Message)readWiFiFirmwareVersion);
+            this.Telegrams.Add((byte)readWiFiFirmwareVersion.Header.Id, readWiFiFirmwareVersion);
 
             TCPListener.Statements.FileSystem.DeleteFileOrDirectory deleteFileOrDirectory = new TCPListener.Statements.FileSystem.DeleteFileOrDirectory();
-            this.Telegrams.Add((byte)deleteFileOrDirectory.Header.Id, (TCPListener.Message)deleteFileOrDirectory);
+            this.Telegrams.Add((byte)deleteFileOrDirectory.Header.Id, deleteFileOrDirectory);
 
             TCPListener.Statements.FileSystem.SaveDataToFile saveDataToFile = new TCPListener.Statements.FileSystem.SaveDataToFile();
-            this.Telegrams.Add((byte)saveDataToFile.Header.Id, (TCPListener.Message)saveDataToFile);
+            this.Telegrams.Add((byte)saveDataToFile.Header.Id, saveDataToFile);
 
             TCPListener.Statements.FileSystem.CloseFile closeFile = new TCPListener.Statements.FileSystem.CloseFile();
-            this.Telegrams.Add((byte)closeFile.Header.Id, (TCPListener.Message)closeFile);
+            this.Telegrams.Add((byte)closeFile.Header.Id, closeFile);
 
             TCPListener.Statements.Configuration.ReadProgressOfVoltageAndCurrent readProgressOfVoltageAndCurrent = new TCPListener.Statements.Configuration.ReadProgressOfVoltageAndCurrent();
-            this.Telegrams.Add((byte)readProgressOfVoltageAndCurrent.Header.Id, (TCPListener.Message)readProgressOfVoltageAndCurrent);
+            this.Telegrams.Add((byte)readProgressOfVoltageAndCurrent.Header.Id, readProgressOfVoltageAndCurrent);
 
             TCPListener.Statements.Measurement.ReadParametersForTimeGraph readParametersForTimeGraph = new TCPListener.Statements.Measurement.ReadParametersForTimeGraph();
-            this.Telegrams.Add((byte)readParametersForTimeGraph.Header.Id, (TCPListener.Message)readParametersForTimeGraph);
+            this.Telegrams.Add((byte)readParametersForTimeGraph.Header.Id, readParametersForTimeGraph);
 
             TCPListener.Statements.Measurement.ReadSummaryAndPhaseParameters readSummaryAndPhaseParameters = new TCPListener.Statements.Measurement.ReadSummaryAndPhaseParameters();
-            this.Telegrams.Add((byte)readSummaryAndPhaseParameters.Header.Id, (TCPListener.Message)readSummaryAndPhaseParameters);
+            this.Telegrams.Add((byte)readSummaryAndPhaseParameters.Header.Id, readSummaryAndPhaseParameters);
 
             TCPListener.Statements.Measurement.ReadHarmonicParameters readHarmonicParameters = new TCPListener.Statements.Measurement.ReadHarmonicParameters();
-            this.Telegrams.Add((byte)readHarmonicParameters.Header.Id, (TCPListener.Message)readHarmonicParameters);
+            this.Telegrams.Add((byte)readHarmonicParameters.Header.Id, readHarmonicParameters);
 
             TCPListener.Statements.Measurement.ReadPhazorGraphParameters readPhazorsGraph = new TCPListener.Statements.Measurement.ReadPhazorGraphParameters();
-            this.Telegrams.Add((byte)readPhazorsGraph.Header.Id, (TCPListener.Message)readPhazorsGraph);
+            this.Telegrams.Add((byte)readPhazorsGraph.Header.Id, readPhazorsGraph);
 
-            TCPListener.Statements.Configuration.SaveClampsSettings sendClampsSettings = new TCPListener.Statements.Configuration.SaveClampsSettings();
-            this.Telegrams.Add((byte)sendClampsSettings.Header.Id, (TCPListener.Message)sendClampsSettings);
+            TCPListener.Statements.Configuration.SaveClampsSettings saveClampsSettings = new TCPListener.Statements.Configuration.SaveClampsSettings();
+            this.Telegrams.Add((byte)saveClampsSettings.Header.Id, saveClampsSettings);
 
             TCPListener.Statements.FileSystem.ReadDataFromFile readDataFromFile = new TCPListener.Statements.FileSystem.ReadDataFromFile();
-            this.Telegrams.Add((byte)readDataFromFile.Header.Id, (TCPListener.Message)readDataFromFile);
+            this.Telegrams.Add((byte)readDataFromFile.Header.Id, readDataFromFile);
 
-            TCPListener.Statements.Configuration.SaveMemoryAllocationSettings sendMemoryAllocationSettings2 = new TCPListener.Statements.Configuration.SaveMemoryAllocationSettings();
-            this.Telegrams.Add((byte)sendMemoryAllocationSettings2.Header.Id, (TCPListener.Message)sendMemoryAllocationSettings2);
+            TCPListener.Statements.Configuration.SaveMemoryAllocationSettings saveMemoryAllocationSettings = new TCPListener.Statements.Configuration.SaveMemoryAllocationSettings();
+            this.Telegrams.Add((byte)saveMemoryAllocationSettings.Header.Id, saveMemoryAllocationSettings);
 
             TCPListener.Statements.Configuration.SaveMeasurementPointConfiguration saveMeasurementPointConfiguration = new TCPListener.Statements.Configuration.SaveMeasurementPointConfiguration();
-            this.Telegrams.Add((byte)saveMeasurementPointConfiguration.Header.Id, (TCPListener.Message)saveMeasurementPointConfiguration);
+            this.Telegrams.Add((byte)saveMeasurementPointConfiguration.Header.Id, saveMeasurementPointConfiguration);
 
             TCPListener.Statements.FileSystem.FormatMemoryCard formatMemoryCard = new TCPListener.Statements.FileSystem.FormatMemoryCard();
-            this.Telegrams.Add((byte)formatMemoryCard.Header.Id, (TCPListener.Message)formatMemoryCard);
+            this.Telegrams.Add((byte)formatMemoryCard.Header.Id, formatMemoryCard);
 
             TCPListener.Statements.Configuration.ProgressOfInstalation progressOfInstalation = new TCPListener.Statements.Configuration.ProgressOfInstalation();
-            this.Telegrams.Add((byte)progressOfInstalation.Header.Id, (TCPListener.Message)progressOfInstalation);
+            this.Telegrams.Add((byte)progressOfInstalation.Header.Id, progressOfInstalation);
 
             TCPListener.Statements.FileSystem.CreateFileOrDirectiory CreateFileOrDirectiory = new TCPListener.Statements.FileSystem.CreateFileOrDirectiory();
-            this.Telegrams.Add((byte)CreateFileOrDirectiory.Header.Id, (TCPListener.Message)CreateFileOrDirectiory);
+            this.Telegrams.Add((byte)CreateFileOrDirectiory.Header.Id, CreateFileOrDirectiory);
         }
 
         /// <summary>
