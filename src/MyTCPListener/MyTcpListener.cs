@@ -274,7 +274,7 @@ namespace MyTCPListener
 
         async  private void getMeasurmentResultToDraw()
         {
-            string stringArray = await selectResultFromFileAsync();
+            await selectResultFromFileAsync();
         }
 
         private Task<string> selectResultFromFileAsync()

@@ -256,7 +256,6 @@ namespace TCPListener.Statements.Configuration
         /// </summary>
         private string calculateDiffrent(string start, string end)
         {
-            var zero = System.Convert.ToInt32(start.Substring(2, 2) + start.Substring(0, 2), 16);
             DateTime date1 = new DateTime(
                 System.Convert.ToInt32(start.Substring(2,2) + start.Substring(0,2), 16), 
                 System.Convert.ToInt32(start.Substring(4, 2), 16), 
@@ -314,9 +313,6 @@ namespace TCPListener.Statements.Configuration
                     string yearBina = Convert.ToString(dateTimeNow.Year, 2);
                     yearBina = yearBina.PadLeft(16, '0');
 
-                    string yearB = yearBina.Substring(8);
-                    string yearA = yearBina.Substring(0, 8);
-
                     int yearBint = (Convert.ToInt32(yearBina.Substring(8), 2));
                     int yearAint = (Convert.ToInt32(yearBina.Substring(0, 8), 2));
 
@@ -365,12 +361,12 @@ namespace TCPListener.Statements.Configuration
             // Voltage 2301 = 0x000008fd is written as "fd080000".
             tab[10] = this.Voltage.ToString("x8").Substring(6);
             tab[11] = this.Voltage.ToString("x8").Substring(4, 2);
-            tab[12] = this.Voltage.ToString("x8").Substring(2, 2); ;
+            tab[12] = this.Voltage.ToString("x8").Substring(2, 2);
             tab[13] = this.Voltage.ToString("x8").Substring(0, 2);
             tab[14] = this.ToBinaryTextFirstPart();
             tab[15] = this.Temp.ToString("x8").Substring(6);
             tab[16] = this.Temp.ToString("x8").Substring(4, 2);
-            tab[17] = this.Temp.ToString("x8").Substring(2, 2); ;
+            tab[17] = this.Temp.ToString("x8").Substring(2, 2);
             tab[18] = this.Temp.ToString("x8").Substring(0, 2);
             tab[19] = this.ToBinaryTextSecondPart();
             commandInString = string.Concat(tab);

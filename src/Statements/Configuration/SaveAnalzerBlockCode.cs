@@ -14,7 +14,7 @@ namespace TCPListener.Statements.Configuration
             this.Header = new MessageHeader();
             this.Header.Size = 6;
             this.Header.Id = 43;
-            this.Header.ErrorId = 6;
+            this.Header.ErrorId = Constants.CorrectCommand;
             this.Tail = new MessageTail();
         }
 

@@ -22,7 +22,7 @@ namespace TCPListener.Statements.Configuration
             FirstConnection firstConnection = new FirstConnection();
             // Only request byte 13 is used. It is stored as decimal text, so 0x01 becomes "1". The
             // request needs at least 14 bytes.
-            firstConnection.SaveDaylightSavingTime(((int)input[13]).ToString());
+            firstConnection.SaveDaylightSavingTime(input[13].ToString());
 
             string commandInString = this.Header.ToStringInHex();
             commandInString += this.Tail.CalculateCRC(commandInString);
